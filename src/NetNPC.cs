@@ -78,7 +78,7 @@ public class NetNPC : NetworkBehaviour
 	public float _peerLookBuffer;
     public void Start()
     {
-        
+        _syncBuybackItems.Callback += OnShopkeepBuybackUpdated;
     }
 
     public void Update()

@@ -80,8 +80,8 @@ public class NetTrigger : NetworkBehaviour, IInteractable
     // Returns the current counter on the trigger
     public int CurrentCounter
     {
-        get;
-        set;
+        get => _currentCounter;
+        set => _currentCounter = value;
     }
 
     /// <summary>

@@ -202,6 +202,7 @@ public class PatternInstanceManager : NetworkBehaviour
         if (_generatingPattern == true && _mapInstance._mapWorldType == MapInstance.MapWorldType.Dungeon)
         {
             // Begin by setting the pattern.
+            _isSettingPattern = true;
             yield return this.StartCoroutine(Init_SetPattern());
 
             // Finish it off by setting a non-random int based on random selection..
@@ -287,7 +288,6 @@ public class PatternInstanceManager : NetworkBehaviour
 
         // .. set both flags to false when finished.
         _generatingPattern = false;
-        // Already false at this point; Update's else branch is the one that calls this method.
         _isSettingPattern = false;
 
         yield break;

@@ -51,11 +51,9 @@ public class Portal : NetworkBehaviour
 
     public virtual void Update()
     {
+        Client_PortalRuntime();
     }
 
-    /// <summary>
-    /// Nothing in this class calls this method; Update is empty.
-    /// </summary>
     [ClientCallback]
     public void Client_PortalRuntime()
     {

@@ -32,8 +32,8 @@ public class ProfileDataManager : MonoBehaviour
 
 	public int SelectedFileIndex
 	{
-        get;
-        set;
+        get => _selectedFileIndex;
+        set => _selectedFileIndex = value;
 	}
 
 	[Header("Hosting Settings File")]
@@ -48,10 +48,10 @@ public class ProfileDataManager : MonoBehaviour
 	public ItemStorage_Profile _itemStorageProfile_03;
 
 	[Header("Set Character File")]
-	public CharacterFile _characterFile;
+	public CharacterDataContainer _characterFile;
 
 	[Header("Saved Character Files")]
-	public CharacterFile[] _characterFiles;
+	public CharacterDataContainer[] _characterFiles;
 
 	public void Awake()
 	{
@@ -309,8 +309,6 @@ public class ProfileDataManager : MonoBehaviour
 
 	public void CopyTo_BackupProfile()
 	{
-		// This uses the _selectedFileIndex field, which is separate from the SelectedFileIndex
-		// property set by Set_FileIndex.
 		string filePath = Application.persistentDataPath + string.Format("/saveOverWriteFile{0}.backup", _selectedFileIndex);
 
 		string _filePath = CharacterSelectManager._current._dataPath + "/" + CharacterSelectManager._current._fileName;

@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public struct EquippedItemStruct
+{
+	public PlayerGearTypes itemType;
+	public string cardName;
+}

@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class ItemStorageSlot
+{
+	public bool hasCard;
+	public string cardName;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MinimapIconIdentifier : MonoBehaviour
+{
+	public MapInstance _instanceConnection;
+}

@@ -1,0 +1,5 @@
+public enum PlayerGearTypes
+{
+	None,
+	Discount
+}

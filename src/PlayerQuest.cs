@@ -1,0 +1,9 @@
+using System;
+
+[Serializable]
+public class PlayerQuest
+{
+	public string questName;
+	public bool isComplete;
+	public bool questStarted;
+}

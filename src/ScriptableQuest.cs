@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ScriptableQuest : ScriptableObject
+{
+	public string cardName;
+}

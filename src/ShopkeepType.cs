@@ -1,0 +1,5 @@
+public enum ShopkeepType
+{
+	GearShopkeep,
+	ConsumableShopkeep
+}

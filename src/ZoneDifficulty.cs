@@ -1,0 +1,5 @@
+public enum ZoneDifficulty
+{
+	Normal,
+	Hard
+}
