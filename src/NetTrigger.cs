@@ -212,8 +212,8 @@ public class NetTrigger : NetworkBehaviour, IInteractable
 						// If we are doing chance, set the RNG
 						float RNG = Random.Range(0f, 1f);
 
-						// If the counter is gtr 0 or chance is lss 1..
-						if (_currentCounter > 0 || _chanceForTrigger > RNG && _chanceForTrigger < 1f)
+						// If the counter is gtr 0 or the chance beats the RNG..
+						if (_currentCounter > 0 || _chanceForTrigger > RNG)
 						{
 							// ...if we're intending to use 1 kind of key, subtract it...
 							if (_requireDungeonKey == true)
@@ -228,12 +228,8 @@ public class NetTrigger : NetworkBehaviour, IInteractable
 							// If we're not resetting the timer on exit..
 							if(_resetInvokeOnExit == false)
 							{
-								// ..and the player is the local player..
-								if(_p.isOwned)
-								{
-									// .. invoke the trigger event.
-									Init_OnTriggerEvent();
-								}
+								// .. invoke the trigger event for any player, as this runs on the server.
+								Init_OnTriggerEvent();
 							}
 
 							// If the reset timer is greater than 0..
@@ -308,8 +304,7 @@ public class NetTrigger : NetworkBehaviour, IInteractable
 	[ServerCallback]
 	public void OnTriggerExit(Collider other)
 	{
-		// Stops all coroutines, including a running TriggerTimer, and it leaves _triggerEnabled as
-		// false.
+		// Stops all coroutines, including a running TriggerTimer, and enables the trigger again.
 		if (_resetInvokeOnExit == true)
 			Reset_TimerBuffer();
 	}
@@ -319,6 +314,7 @@ public class NetTrigger : NetworkBehaviour, IInteractable
 	{
 		_timerBuffer = false;
 		StopAllCoroutines();
+		_triggerEnabled = true;
 	}
 
 	[ServerCallback]

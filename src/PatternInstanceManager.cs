@@ -132,6 +132,9 @@ public class PatternInstanceManager : NetworkBehaviour
                 // .. assign the first one on the list.
                 _setInstancePattern = _instancePatterns[0];
             }
+            // .. otherwise assign the one at that ID.
+            else
+                _setInstancePattern = _instancePatterns[_instancePatternID];
         }
 
         // Set up the instance displays for the patterns.
@@ -201,12 +204,12 @@ public class PatternInstanceManager : NetworkBehaviour
         // Validate and begin to set the pattern.
         if (_generatingPattern == true && _mapInstance._mapWorldType == MapInstance.MapWorldType.Dungeon)
         {
-            // Begin by setting the pattern.
+            // Begin by setting a non-random int based on random selection..
+            Iterate_InstancePattern(_setInstancePattern);
+
+            // .. then set the pattern.
             _isSettingPattern = true;
             yield return this.StartCoroutine(Init_SetPattern());
-
-            // Finish it off by setting a non-random int based on random selection..
-            Iterate_InstancePattern(_setInstancePattern);
         } 
     }
 
@@ -217,7 +220,7 @@ public class PatternInstanceManager : NetworkBehaviour
         if(_setPattern._patternChance > 0.05 && _setPattern._patternChance < 1.0f)
         {
             // If the pattern chance is valid..
-            if(_setPattern._patternChance < Random.Range(0.05f, 1.0f))
+            if(_setPattern._patternChance > Random.Range(0.05f, 1.0f))
             {
                 // ...assign the intended pattern to be the one intended.
                 _instancePatternID = _setPattern._patternID;

@@ -21,12 +21,12 @@ public class PlayerJumpCollider : MonoBehaviour
 
     public void Update()
     {
+        // The buffer fills with time, so the pad works once it reaches the buffer time.
+        _currentBuffer += 1f * Time.smoothDeltaTime;
     }
 
     public void OnTriggerStay(Collider other)
     {
-        // _currentBuffer is never advanced here, so with a buffer time above 0 the pad stays
-        // inactive.
         if(_currentBuffer >= _colliderBufferTime)
         {
             if(other.transform.GetComponent<Player>() || other.transform.GetComponent<Creep>())

@@ -107,9 +107,9 @@ public class Portal : NetworkBehaviour
                         case 1:
                             _portalVisualContainer.SetActive(false);
 
-                            // Stop the portal effect.
+                            // Stop the portal effect, and keep it hidden this frame.
                             _portalEffect.Stop(true, ParticleSystemStopBehavior.StopEmittingAndClear);
-                            break;
+                            return;
                     }
                 }
             }
@@ -131,13 +131,12 @@ public class Portal : NetworkBehaviour
     }
 
     /// <summary>
-    /// Both branches hide the portal, so with a quest override set the result is the same whether
-    /// the quest matches or not.
+    /// With a quest override set, a matching quest hides the portal and any other shows it.
     /// </summary>
     public void Handle_QuestOverrideConditions(Player _p)
     {
         // .. and if we have any quests assigned..
-        var _playerQuests = FindObjectOfType<Player>()._syncQuestList;
+        var _playerQuests = _p._syncQuestList;
 
         // .. .. and we have been assigned a quest from this portal..
         if (_scriptQuestOverride)
@@ -157,11 +156,12 @@ public class Portal : NetworkBehaviour
             }
             else
             {
-                _portalVisualContainer.SetActive(false);
+                _portalVisualContainer.SetActive(true);
 
                 // ..and toggle the portal effect component.
                 // Only do this once if you can.
-                _portalEffect.Stop(true, ParticleSystemStopBehavior.StopEmittingAndClear);
+                if (_portalEffect.isStopped)
+                    _portalEffect.Play();
             }
         }
     }

@@ -88,12 +88,11 @@ public class ProfileDataManager : MonoBehaviour
             if (d.Exists == false)
                 return;
 
-            // The pattern "*.backup*" also matches names with text after .backup; every match is
-            // loaded into slot 0, so the last file read wins.
-            foreach (var _file in d.GetFiles("*.backup*"))
+            // Each character file is loaded into the slot its name carries.
+            foreach (var _file in d.GetFiles("characterdata*.backup"))
             {
                 var _store = _file.FullName;
-                Load_ProfileData(_store, 0);
+                Load_ProfileData(_store, int.Parse(Path.GetFileNameWithoutExtension(_store).Replace("characterdata", "")));
             }
         }
         else
@@ -106,10 +105,10 @@ public class ProfileDataManager : MonoBehaviour
 				return;
 
 			// ..and cache the character files..
-			foreach(var _file in d.GetFiles("*.backup*"))
+			foreach(var _file in d.GetFiles("characterdata*.backup"))
             {
                 var _store = _file.FullName;
-                Load_ProfileData(_store, 0);
+                Load_ProfileData(_store, int.Parse(Path.GetFileNameWithoutExtension(_store).Replace("characterdata", "")));
             }
         }
     }
@@ -168,17 +167,17 @@ public class ProfileDataManager : MonoBehaviour
             // .. initialize the file path to point to our folder with a file named "characterdata.backup".
             string filePath = Path.Combine($"{_dataPath}", $"characterdata{SelectedFileIndex}.backup");
 
+            // .. if the folder doesn't already exist..
+            if (!Directory.Exists(_dataPath))
+            {
+                // .. build the folder.
+                Directory.CreateDirectory(_dataPath);
+            }
+
             // With no main player, or when not the local server, an empty default container is
             // saved that carries only the scene name.
             if (Player._mainPlayer == null || Networking_Plugin._current._localServer == false)
             {
-                // .. if the folder doesn't already exist..
-                if (!Directory.Exists(_dataPath))
-                {
-                    // .. build the folder.
-                    Directory.CreateDirectory(_dataPath);
-                }
-
                 Player.Data_ShopPlayerInteraction _shopInteraction = new Player.Data_ShopPlayerInteraction();
                 Player.Data_ShopPlayerInteractionPostTutorial _shopPostInteraction = new Player.Data_ShopPlayerInteractionPostTutorial();
                 Player.Data_QuestPlayerInteraction _questPlayerInteraction = new Player.Data_QuestPlayerInteraction();
@@ -213,8 +212,9 @@ public class ProfileDataManager : MonoBehaviour
                 }
 
                 // Saving moves your character out of the world while it is stored.
-                FindObjectOfType<Player>().transform.position = new Vector3(0f, -99f, 0f);
-                FindObjectOfType<Player>()._playerController.enabled = false;
+                Vector3 _lastPosition = Player._mainPlayer.transform.position;
+                Player._mainPlayer.transform.position = new Vector3(0f, -99f, 0f);
+                Player._mainPlayer._playerController.enabled = false;
 
                 // The coroutine only holds _isSaving for 1 second; the player is restored at once,
                 // before that second passes.
@@ -229,13 +229,12 @@ public class ProfileDataManager : MonoBehaviour
                     _isSaving = false;
                 }
 
-                // The player is returned to this manager's position, not to where they were before
-                // saving.
-                FindObjectOfType<Player>().transform.position = transform.position;
-                FindObjectOfType<Player>()._playerController.enabled = true;
+                // The player is returned to where they stood before saving.
+                Player._mainPlayer.transform.position = _lastPosition;
+                Player._mainPlayer._playerController.enabled = true;
 
                 // Convert the object to json.
-                string characterData = JsonUtility.ToJson(FindObjectOfType<Player>()._playerContainer);
+                string characterData = JsonUtility.ToJson(Player._mainPlayer._playerContainer);
                 // Write the file to the path with all of our current character file container information.
                 File.WriteAllText(filePath, characterData);
             }
@@ -281,8 +280,9 @@ public class ProfileDataManager : MonoBehaviour
                 }
 
                 // Saving moves your character out of the world while it is stored.
-                FindObjectOfType<Player>().transform.position = new Vector3(0f, -99f, 0f);
-                FindObjectOfType<Player>()._playerController.enabled = false;
+                Vector3 _lastPosition = Player._mainPlayer.transform.position;
+                Player._mainPlayer.transform.position = new Vector3(0f, -99f, 0f);
+                Player._mainPlayer._playerController.enabled = false;
 
                 StartCoroutine(WaitForSavingSecs());
 
@@ -295,11 +295,11 @@ public class ProfileDataManager : MonoBehaviour
                     _isSaving = false;
                 }
 
-                FindObjectOfType<Player>().transform.position = transform.position;
-                FindObjectOfType<Player>()._playerController.enabled = true;
+                Player._mainPlayer.transform.position = _lastPosition;
+                Player._mainPlayer._playerController.enabled = true;
 
                 // Convert the object to json.
-                string characterData = JsonUtility.ToJson(FindObjectOfType<Player>()._playerContainer);
+                string characterData = JsonUtility.ToJson(Player._mainPlayer._playerContainer);
 
                 // Write the file to the path with all of our current character file container information.
                 File.WriteAllText(filePath, characterData);
@@ -317,15 +317,15 @@ public class ProfileDataManager : MonoBehaviour
 		if (d.Exists == false)
 			return;
 
-		// Every backup under the folder is loaded into slot 0 before slot _selectedFileIndex is
-		// written out.
-		foreach (var _file in d.GetFiles("*.backup*"))
+		// Every character file under the folder is loaded into its slot before slot
+		// _selectedFileIndex is written out.
+		foreach (var _file in d.GetFiles("characterdata*.backup"))
 		{
 			//.. store that file to call between methods later
 			string _store = _file.FullName;
 
-			// Load that file into the first slot.
-			Load_ProfileData(_store, 0);
+			// Load that file into the slot its name carries.
+			Load_ProfileData(_store, int.Parse(Path.GetFileNameWithoutExtension(_store).Replace("characterdata", "")));
 		}
 
 		// Convert the object to json.
@@ -403,9 +403,9 @@ public class ProfileDataManager : MonoBehaviour
                 // ... otherwise set it to the transition state.
                 else
                 {
-                    // After setting -1 it still falls through to reading a file with the sentinel
-                    // name as its path, outside character-create.
+                    // .. and read the selected file, as the sentinel is not a path.
                     _charSelectManager._appSettings = -1;
+                    _filePath = null;
                 }
             }
 
@@ -474,6 +474,7 @@ public class ProfileDataManager : MonoBehaviour
             if (File.Exists(filePath))
             {   // .. then delete the file.
                 File.Delete(filePath);
+                _characterFiles[_index] = null;
                 Debug.Log("Character Profile Deleted.");
             }
             else
@@ -525,18 +526,18 @@ public class ProfileDataManager : MonoBehaviour
     [ContextMenu("Save Item Storage Profile")]
 	public void Save_ItemStorageData()
 	{
+		string _storageDirectory = Path.GetDirectoryName(_itemStorageProfile._filePathOfStoragePrimary);
+
+		if (!string.IsNullOrEmpty(_storageDirectory) && !Directory.Exists(_storageDirectory))
+		{
+			// .. build the folder.
+			Directory.CreateDirectory(_storageDirectory);
+		}
+
 		// Without a live PlayerStorage, the slots held in the profile itself are copied; otherwise
 		// the live storage's slots are.
 		if (FindObjectOfType<PlayerStorage>() == null)
 		{
-			string _storageDirectory = Path.GetDirectoryName(_itemStorageProfile._filePathOfStoragePrimary);
-
-			if (!string.IsNullOrEmpty(_storageDirectory) && !Directory.Exists(_storageDirectory))
-			{
-				// .. build the folder.
-				Directory.CreateDirectory(_storageDirectory);
-			}
-
 			int i = 0;
 			foreach (var _obj in _itemStorageProfile._gearSlotPrimary)
 			{
@@ -569,7 +570,7 @@ public class ProfileDataManager : MonoBehaviour
 			_itemStorageProfile._biographyNote = CanvasBiographyNotes._current._notesField.GetComponent<TMP_InputField>().text;
 			_itemStorageProfile._biographyPinNote = CanvasBiographyNotes._current._pinNote.text;
 
-			// Pretty-printed JSON; its folder is created only on the first branch.
+			// Pretty-printed JSON, in the folder built above.
 			string _gearItemData = JsonUtility.ToJson(_itemStorageProfile, true);
 
 			File.WriteAllText(_itemStorageProfile._filePathOfStoragePrimary, _gearItemData);
@@ -615,42 +616,38 @@ public class ProfileDataManager : MonoBehaviour
 	[ContextMenu("Load Item Storage Profile")]
 	public void Load_ItemStorageData()
 	{
-		// If we're not using the persistant data path..
-		if (_usePersistantDataPath == false)
+		// ..if the file exists..
+		if (File.Exists($"{_itemStorageProfile._filePathOfStoragePrimary}"))
 		{
-			// ..if the file exists..
-			if (File.Exists($"{_itemStorageProfile._filePathOfStoragePrimary}"))
+			// .. read from the file into your file container..
+			var _container = JsonUtility.FromJson<ItemStorage_Profile>(File.ReadAllText($"{_itemStorageProfile._filePathOfStoragePrimary}"));
+
+			// .. if the container exists..
+			if (_container != null)
 			{
-				// .. and we're under our player storage limit on our profile data load..
-				if (_itemStorageProfile._gearSlotPrimary.Count < PlayerStorage._current._gearStorageLimit)
-				{
-					// .. set the profile to the intended gear storage limit. 
-					_itemStorageProfile.Set_MaxGearStorage();
-				}
+				// .. assign it to our global file container..
+				_itemStorageProfile = _container;
+			}
 
-				// .. and we're under our player storage limit on our profile data load..
-				if (_itemStorageProfile._gotItemsConsSlotPrimary.Count < PlayerStorage._current._consumableStorageLimit)
-				{
-					// .. set the profile to the intended consumable storage limit. 
-					_itemStorageProfile.Set_MaxConsumableStorage();
-				}
+			// .. and we're under our player storage limit on our profile data load..
+			if (_itemStorageProfile._gearSlotPrimary.Count < PlayerStorage._current._gearStorageLimit)
+			{
+				// .. set the profile to the intended gear storage limit. 
+				_itemStorageProfile.Set_MaxGearStorage();
+			}
 
-				// .. and we're under our player storage limit on our profile data load..
-				if (_itemStorageProfile._gotItemsTradeSlotPrimary.Count < PlayerStorage._current._tradableStorageLimit)
-				{
-					// .. set the profile to the intended tradable storage limit. 
-					_itemStorageProfile.Set_MaxTradableStorage();
-				}
+			// .. and we're under our player storage limit on our profile data load..
+			if (_itemStorageProfile._gotItemsConsSlotPrimary.Count < PlayerStorage._current._consumableStorageLimit)
+			{
+				// .. set the profile to the intended consumable storage limit. 
+				_itemStorageProfile.Set_MaxConsumableStorage();
+			}
 
-				// .. and read from the file into your file container..
-				var _container = JsonUtility.FromJson<ItemStorage_Profile>(File.ReadAllText($"{_itemStorageProfile._filePathOfStoragePrimary}"));
-
-				// .. if the container exists..
-				if (_container != null)
-				{
-					// .. assign it to our global file container..
-					_itemStorageProfile = _container;
-				}
+			// .. and we're under our player storage limit on our profile data load..
+			if (_itemStorageProfile._gotItemsTradeSlotPrimary.Count < PlayerStorage._current._tradableStorageLimit)
+			{
+				// .. set the profile to the intended tradable storage limit. 
+				_itemStorageProfile.Set_MaxTradableStorage();
 			}
 		}
 	}

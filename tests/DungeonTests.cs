@@ -144,6 +144,30 @@ public class DungeonTests
 	}
 
 	[Fact]
+	public void LikelyChancePattern_IsChosenBeforeItsArenasAreSet()
+	{
+		_manager._setInstancePattern = _other;
+		_other._patternChance = 0.99999f;
+		Spawn_Maps();
+		Host.RunFrames(0.4f);
+
+		Assert.Equal(1, _manager._instancePatternID);
+		Assert.True(_arenaB.gameObject.activeSelf && _arenaC.gameObject.activeSelf);
+		Assert.False(_arenaA.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void PatternID_WithoutSetPattern_TakesThePatternAtThatID()
+	{
+		_manager._instancePatternID = 1;
+		Spawn_Maps();
+		Host.RunFrames(0.4f);
+
+		Assert.Same(_other, _manager._setInstancePattern);
+		Assert.True(_arenaB.gameObject.activeSelf && !_arenaA.gameObject.activeSelf);
+	}
+
+	[Fact]
 	public void AllocatePatternData_FillsCurrentPatternWithRegistrarArenas()
 	{
 		_manager.Allocate_PatternData();
@@ -169,6 +193,17 @@ public class DungeonTests
 		_portal._isPortalOpen = false;
 		Host.RunFrame(0.1f);
 		Assert.True(Hidden());
+
+		// A quest override hides the open portal while the player's quest matches it.
+		_portal._isPortalOpen = _portal._openPortalIfQuestComplete = true;
+		_portal._scriptQuestOverride = new ScriptableQuest { cardName = "Crypt Key" };
+		var quest = new PlayerQuest { questName = "Crypt Key", isComplete = true };
+		_player._syncQuestList.Add(quest);
+		Host.RunFrame(0.1f);
+		Assert.True(Hidden());
+		quest.isComplete = false;
+		Host.RunFrame(0.1f);
+		Assert.True(Shown());
 	}
 
 	[Fact]

@@ -33,12 +33,15 @@ public class ProfileTests : IDisposable
 	}
 
 	[Fact]
-	public void Save_WithMainPlayer_WritesItsContainerAndPlacesIt()
+	public void Save_WithMainPlayer_WritesItsContainerAndKeepsItsPlace()
 	{
+		new GameObject("Guest").AddComponent<NetworkIdentity>().gameObject.AddComponent<Player>();
 		var manager = Build_Scene(player: true);
+		Directory.Delete(_dir);
+		Player._mainPlayer.transform.position = new Vector3(5f, 0f, 5f);
 		manager.Save_ProfileData();
 		Assert.Equal("Dungeon", Read<CharacterDataContainer>(_dir, "characterdata0.backup")._setSceneName);
-		Assert.Equal(manager.transform.position, Player._mainPlayer.transform.position);
+		Assert.Equal(new Vector3(5f, 0f, 5f), Player._mainPlayer.transform.position);
 	}
 
 	[Fact]
@@ -48,14 +51,16 @@ public class ProfileTests : IDisposable
 		manager.Set_FileIndex(1);
 		manager.Save_ProfileData();
 		Host.RunFrame(0.1f);
-		Assert.Equal("Village", manager._characterFiles[0]?._setSceneName);
+		Assert.Equal("Village", manager._characterFiles[1]?._setSceneName);
+		Assert.Null(manager._characterFiles[0]);
+		manager._characterFiles[1] = null;
 		manager.LoadPlayerDataAsync(1);
 		Poll(() => manager._characterFiles[1] != null);
 		Assert.Same(manager._characterFiles[1], manager._charSelectManager._container);
 	}
 
 	[Fact]
-	public void Delete_OnPersistentPath_EmptiesSlotAndReloads()
+	public void Delete_EmptiesSlot_OnPersistentPathReloads()
 	{
 		var manager = Build_Scene(persistent: true);
 		manager.Save_ProfileData();
@@ -66,6 +71,12 @@ public class ProfileTests : IDisposable
 		Assert.False(File.Exists(Path.Combine(_persist, "characterdata1.backup")));
 		Assert.Null(manager._characterFiles[1]);
 		Assert.Equal("Village", manager._characterFiles[0]?._setSceneName);
+
+		manager._usePersistantDataPath = false;
+		manager.Save_ProfileData();
+		manager._characterFiles[1] = new CharacterDataContainer();
+		manager.Delete_ProfileData(1);
+		Assert.Null(manager._characterFiles[1]);
 	}
 
 	[Fact]
@@ -80,15 +91,18 @@ public class ProfileTests : IDisposable
 	}
 
 	[Fact]
-	public void ItemStorage_FromPlayerStorage_LoadsBack()
+	public void ItemStorage_FromPlayerStorage_LoadsBackUpToItsLimit()
 	{
-		var manager = Build_Scene();
-		new GameObject("Storage").AddComponent<PlayerStorage>()._gearSlotPrimary.Add(new ItemStorageSlot { hasCard = true, cardName = "Sword" });
+		var manager = Build_Scene(persistent: true);
+		var storage = new GameObject("Storage").AddComponent<PlayerStorage>();
+		storage._gearSlotPrimary.Add(new ItemStorageSlot { hasCard = true, cardName = "Sword" });
+		storage._gearStorageLimit = 3;
 		manager.Save_ItemStorageData();
 		manager._itemStorageProfile = new ItemStorage_Profile { _filePathOfStoragePrimary = manager._itemStorageProfile._filePathOfStoragePrimary };
 		manager.Load_ItemStorageData();
 		var loaded = manager._itemStorageProfile;
 		Assert.Equal(("Sword", "Met the smith", "Pinned"), (loaded._storeNameGearSlotPrimary[0], loaded._biographyNote, loaded._biographyPinNote));
+		Assert.Equal(3, loaded._storeNameGearSlotPrimary.Count);
 	}
 
 	[Fact]
@@ -129,7 +143,7 @@ public class ProfileTests : IDisposable
 	}
 
 	[Fact]
-	public void Load_WithNothingToRead_KeepsState()
+	public void Load_NothingToReadOrSceneTransition_KeepsState()
 	{
 		var manager = Build_Scene(persistent: true);
 		var (output, stdout) = (new StringWriter(), Console.Out);
@@ -142,6 +156,11 @@ public class ProfileTests : IDisposable
 		manager._charSelectManager._appSettings = 3;
 		manager.Load_ProfileData("Scene Transition", 1);
 		Assert.Equal(0, manager._charSelectManager._appSettings);
+		manager.Save_ProfileData();
+		manager._characterFiles[0] = new CharacterDataContainer();
+		manager.Load_ProfileData("Scene Transition", 1);
+		Assert.Equal(-1, manager._charSelectManager._appSettings);
+		Assert.Same(manager._characterFiles[0], manager._charSelectManager._container);
 		var settings = manager._hostSettingsProfile;
 		manager.Load_HostSettingsData();
 		Assert.Same(settings, manager._hostSettingsProfile);
@@ -153,7 +172,7 @@ public class ProfileTests : IDisposable
 		var manager = Build_Scene();
 		manager._itemStorageProfile._gearSlotPrimary.Add(new ItemStorageSlot { hasCard = true, cardName = "Axe" });
 		manager.Save_ItemStorageData();
-		var saved = Read<ItemStorage_Profile>(_dir, "items.json");
+		var saved = Read<ItemStorage_Profile>(_dir, "storage", "items.json");
 		Assert.Equal(("Axe", true, "Met the smith"), (saved._storeNameGearSlotPrimary[0], saved._gotItemsGearSlotPrimary[0], saved._biographyNote));
 	}
 
@@ -178,7 +197,7 @@ public class ProfileTests : IDisposable
 		manager.transform.position = new Vector3(1f, 2f, 3f);
 		(manager._dataPath, manager._usePersistantDataPath, manager._characterFiles) = (_dir, persistent, new CharacterDataContainer[3]);
 		(manager._charSelectManager = canvas.AddComponent<CharacterSelectManager>())._dataPath = _dir;
-		manager._itemStorageProfile = new ItemStorage_Profile { _filePathOfStoragePrimary = Path.Combine(_dir, "items.json"), _gotItemsGearSlotPrimary = { false }, _storeNameGearSlotPrimary = { "" } };
+		manager._itemStorageProfile = new ItemStorage_Profile { _filePathOfStoragePrimary = Path.Combine(_dir, "storage", "items.json"), _gotItemsGearSlotPrimary = { false }, _storeNameGearSlotPrimary = { "" } };
 		manager._hostSettingsProfile = new ServerHostSettings_Profile { _filePathOfSettingsPrimary = Path.Combine(_dir, "host", "host.json") };
 		manager._tutorialProfile = new Tutorial_Profile { _filePathOfSettingsPrimary = Path.Combine(_dir, "tutorial", "tutorial.json") };
 		if (player)

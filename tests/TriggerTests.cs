@@ -127,6 +127,8 @@ public class TriggerTests
 		card._cardUses = 3;
 		player._equippedItem = card;
 		var collider = player.GetComponent<Collider>();
+		// A remote client's player: the server fires the event for it too.
+		player.netIdentity.isOwned = false;
 
 		trigger.OnTriggerStay(collider);
 		Assert.Equal(0, _fired);
@@ -145,10 +147,10 @@ public class TriggerTests
 	}
 
 	[Fact]
-	public void Stay_OneTimeOnly_HidesVisualAndDisablesTrigger()
+	public void Stay_FullChanceOneTimeOnly_FiresHidesVisualAndDisablesTrigger()
 	{
 		var visual = new GameObject("Visual");
-		var trigger = Trigger(t => { t._maxCounter = 1; t._oneTimeOnly = true; t._deactiveVisualContainer = visual; });
+		var trigger = Trigger(t => { t._chanceForTrigger = 1f; t._oneTimeOnly = true; t._deactiveVisualContainer = visual; });
 
 		trigger.OnTriggerStay(Player().GetComponent<Collider>());
 
@@ -159,7 +161,7 @@ public class TriggerTests
 	}
 
 	[Fact]
-	public void Exit_ResetInvokeOnExit_StopsTimer()
+	public void Exit_ResetInvokeOnExit_StopsTimerAndEnablesTrigger()
 	{
 		var trigger = Trigger(t => { t._maxCounter = 1; t._resetTimer = 2; t._resetInvokeOnExit = true; });
 		var collider = Player().GetComponent<Collider>();
@@ -171,21 +173,25 @@ public class TriggerTests
 
 		Assert.Equal(0, _fired);
 		Assert.False(trigger._timerBuffer);
-		Assert.False(trigger._triggerEnabled);
+		Assert.True(trigger._triggerEnabled);
 	}
 
 	[Fact]
-	public void JumpPad_MidAirOnly_SkipsRestingBodyAndOtherObjects()
+	public void JumpPad_BufferedMidAirOnly_SkipsRestingBodyAndOtherObjects()
 	{
 		var pad = new GameObject("Pad").AddComponent<PlayerJumpCollider>();
 		pad._upwardsForce = 10f;
 		pad._onlyWorkMidAir = true;
+		pad._colliderBufferTime = 0.5f;
 		var resting = Player().GetComponent<Rigidbody>();
 		var falling = Player().GetComponent<Rigidbody>();
 		falling.velocity = new Vector3(0f, -1f, 0f);
 		var crate = new GameObject("Crate").AddComponent<Rigidbody>();
 		crate.velocity = new Vector3(0f, -1f, 0f);
 
+		pad.OnTriggerStay(falling.GetComponent<Collider>());
+		Assert.Equal(new Vector3(0f, -1f, 0f), falling.velocity);
+		Host.RunFrames(0.5f);
 		pad.OnTriggerStay(resting.GetComponent<Collider>());
 		pad.OnTriggerStay(falling.GetComponent<Collider>());
 		pad.OnTriggerStay(crate.gameObject.AddComponent<Collider>());
