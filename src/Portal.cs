@@ -169,10 +169,9 @@ public class Portal : NetworkBehaviour
     [ServerCallback]
     public void Server_InteractPortal(NetworkIdentity _netID, ZoneDifficulty _setDifficulty)
     {
-        NetworkIdentity identity = _netID;
         // The RPC goes through whichever Player FindObjectOfType returns, not necessarily the one
         // with _netID.
-        FindObjectOfType<Player>().Rpc_InitPortal(_scenePortal, identity, true, _setDifficulty);
+        FindObjectOfType<Player>().Rpc_InitPortal(_scenePortal, _netID, true, _setDifficulty);
     }
 
     public virtual void OnDrawGizmos()
