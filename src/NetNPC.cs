@@ -265,7 +265,7 @@ public class NetNPC : NetworkBehaviour
 
 				// Writes straight into the scriptable object's dictionary, so the buyback entries
 				// persist across calls on that asset.
-				setShopItems[(_indexID)] = _shopStruct;
+				setShopItems[_indexID] = _shopStruct;
 
 				_buybackItemIter += 1;
 			}
