@@ -38,13 +38,13 @@ public class PartyObjectBehavior : NetworkBehaviour
         {
 			var mapInstances = MapInstanceManager._current._mapInstances.Where(x => x.IsMapOnline() == true && x._mapWorldType != MapInstance.MapWorldType.Dungeon).ToList();
         
-			foreach(var list in mapInstances)
+			foreach(var mapInstance in mapInstances)
 			{
-				foreach(var s in SpawnManager._current._dictionarySpawns[region])
+				foreach(var spawn in SpawnManager._current._dictionarySpawns[region])
 				{
 					// If the spawn is not yet linked, the container is filled and is online.
-					if(s._spawnLinked == false && s._spawnContainerFilled == true && s._playerSpawnContainer.isOnline == true && s._allowLocalPlayerSpawning == false)
-						s.Link_PartyPlayerToSpawns();
+					if(spawn._spawnLinked == false && spawn._spawnContainerFilled == true && spawn._playerSpawnContainer.isOnline == true && spawn._allowLocalPlayerSpawning == false)
+						spawn.Link_PartyPlayerToSpawns();
 				}
 			}
 		}
