@@ -98,7 +98,7 @@ public class ProfileDataManager : MonoBehaviour
         else
         {
             // Set the directory..
-            DirectoryInfo d = new DirectoryInfo($"{Application.persistentDataPath}");
+            DirectoryInfo d = new DirectoryInfo(Application.persistentDataPath);
 
 			// If the directory doesn't exist..
 			if (d.Exists == false)
@@ -617,10 +617,10 @@ public class ProfileDataManager : MonoBehaviour
 	public void Load_ItemStorageData()
 	{
 		// ..if the file exists..
-		if (File.Exists($"{_itemStorageProfile._filePathOfStoragePrimary}"))
+		if (File.Exists(_itemStorageProfile._filePathOfStoragePrimary))
 		{
 			// .. read from the file into your file container..
-			var _container = JsonUtility.FromJson<ItemStorage_Profile>(File.ReadAllText($"{_itemStorageProfile._filePathOfStoragePrimary}"));
+			var _container = JsonUtility.FromJson<ItemStorage_Profile>(File.ReadAllText(_itemStorageProfile._filePathOfStoragePrimary));
 
 			// .. if the container exists..
 			if (_container != null)
@@ -679,10 +679,10 @@ public class ProfileDataManager : MonoBehaviour
 	[ContextMenu("Load Host Settings Profile")]
 	public void Load_HostSettingsData()
 	{
-		if (!File.Exists($"{_hostSettingsProfile._filePathOfSettingsPrimary}"))
+		if (!File.Exists(_hostSettingsProfile._filePathOfSettingsPrimary))
 			return;
 
-		var _container = JsonUtility.FromJson<ServerHostSettings_Profile>(File.ReadAllText($"{_hostSettingsProfile._filePathOfSettingsPrimary}"));
+		var _container = JsonUtility.FromJson<ServerHostSettings_Profile>(File.ReadAllText(_hostSettingsProfile._filePathOfSettingsPrimary));
 
 		// A failed parse leaves the current profile in place; malformed JSON throws from FromJson.
 		if (_container != null)
@@ -730,11 +730,11 @@ public class ProfileDataManager : MonoBehaviour
 	public void Load_TutorialData()
 	{
 		// Check to see if the file exists, if it doesn't return.
-		if (!File.Exists($"{_tutorialProfile._filePathOfSettingsPrimary}"))
+		if (!File.Exists(_tutorialProfile._filePathOfSettingsPrimary))
 			return;
 
 		// Create a non-MonoBehaviour instance of the container for the data to input from the path.
-		var _container = JsonUtility.FromJson<Tutorial_Profile>(File.ReadAllText($"{_tutorialProfile._filePathOfSettingsPrimary}"));
+		var _container = JsonUtility.FromJson<Tutorial_Profile>(File.ReadAllText(_tutorialProfile._filePathOfSettingsPrimary));
 
 		// If the container isn't null..
 		if (_container != null)
