@@ -311,8 +311,8 @@ public class ProfileDataManager : MonoBehaviour
 	{
 		string filePath = Application.persistentDataPath + string.Format("/saveOverWriteFile{0}.backup", _selectedFileIndex);
 
-		string _filePath = CharacterSelectManager._current._dataPath + "/" + CharacterSelectManager._current._fileName;
-		DirectoryInfo d = new DirectoryInfo(_filePath);
+		string _directoryPath = CharacterSelectManager._current._dataPath + "/" + CharacterSelectManager._current._fileName;
+		DirectoryInfo d = new DirectoryInfo(_directoryPath);
 
 		if (d.Exists == false)
 			return;
@@ -571,9 +571,9 @@ public class ProfileDataManager : MonoBehaviour
 			_itemStorageProfile._biographyPinNote = CanvasBiographyNotes._current._pinNote.text;
 
 			// Pretty-printed JSON, in the folder built above.
-			string _gearItemData = JsonUtility.ToJson(_itemStorageProfile, true);
+			string _itemStorageData = JsonUtility.ToJson(_itemStorageProfile, true);
 
-			File.WriteAllText(_itemStorageProfile._filePathOfStoragePrimary, _gearItemData);
+			File.WriteAllText(_itemStorageProfile._filePathOfStoragePrimary, _itemStorageData);
 		}
 		else
 		{
@@ -607,9 +607,9 @@ public class ProfileDataManager : MonoBehaviour
 			_itemStorageProfile._biographyNote = CanvasBiographyNotes._current._notesField.GetComponent<TMP_InputField>().text;
 			_itemStorageProfile._biographyPinNote = CanvasBiographyNotes._current._pinNote.text;
 
-			string _gearItemData = JsonUtility.ToJson(_itemStorageProfile, true);
+			string _itemStorageData = JsonUtility.ToJson(_itemStorageProfile, true);
 
-			File.WriteAllText(_itemStorageProfile._filePathOfStoragePrimary, _gearItemData);
+			File.WriteAllText(_itemStorageProfile._filePathOfStoragePrimary, _itemStorageData);
 		}
 	}
 
