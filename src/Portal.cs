@@ -73,7 +73,7 @@ public class Portal : NetworkBehaviour
             }
 
             // .. before enabling any portal indicator..
-            int completedQuests = 0;
+            int matchedQuests = 0;
 
             // Verify if our player has the right quests active, if that's requried..
             if (_openPortalIfQuestComplete == true || _openPortalIfOnQuest == true)
@@ -84,7 +84,7 @@ public class Portal : NetworkBehaviour
                 // .. .. and we have been assigned a quest from this portal..
                 if (_scriptQuestOverride)
                 {
-                    // Stops at the first matching quest; completedQuests becomes 1 only for a
+                    // Stops at the first matching quest; matchedQuests becomes 1 only for a
                     // matching name that meets an enabled condition.
                     foreach (var _setQuest in _playerQuests)
                     {
@@ -93,7 +93,7 @@ public class Portal : NetworkBehaviour
                             _scriptQuestOverride.cardName == _setQuest.questName &&
                             (_openPortalIfQuestComplete == true && _setQuest.isComplete == true ||
                             _openPortalIfOnQuest == true && _setQuest.questStarted == true))
-                            completedQuests = 1;
+                            matchedQuests = 1;
                         else
                             continue;
 
@@ -102,7 +102,7 @@ public class Portal : NetworkBehaviour
                     }
 
                     /// Case Switch to deal with the override.
-                    switch (completedQuests)
+                    switch (matchedQuests)
                     {
                         case 1:
                             _portalVisualContainer.SetActive(false);
